@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class MoveSample : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+		// Moves 2 units along x and back forever, with a 0.1 s delay.
+		iTween.MoveBy(gameObject,iTween.Hash("x",2,"easeType","easeInOutExpo",
+		                                     "loopType","pingPong","delay",.1));
+	}
+}
