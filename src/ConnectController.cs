@@ -37,7 +37,7 @@ public class ConnectController : MonoBehaviour
 	/// Limited broadcast address, so the host's announcement reaches every machine on the local
 	/// subnet without knowing the client's address.
 	/// </summary>
-	private string connectToIP = "255.255.255.255";
+	public string connectToIP = "255.255.255.255";
 	/// <summary>
 	/// Game connections and UDP discovery use separate ports; both sides must agree on both
 	/// numbers.

@@ -43,6 +43,8 @@ namespace UnityEngine
             return Cloner.Instantiate(original, t => { t.position = position; t.rotation = rotation; });
         }
 
+        public static T[] FindObjectsOfType<T>() where T : Component { return World.Live<T>().ToArray(); }
+
         /// <summary>Takes effect at the end of the frame, as in Unity.</summary>
         public static void Destroy(Object obj) { if (!IsNull(obj)) World.destroyQueue.Add(obj); }
 
@@ -278,6 +280,7 @@ namespace UnityEngine
         /// <summary>An animation event: the parameter handed on is chosen by the method's type.</summary>
         internal static void Fire(GameObject go, AnimationEvent e)
         {
+            Host.Show(go.name + " clip event " + e.functionName + " " + e.intParameter);
             foreach (var c in go.components.ToList())
             {
                 if (!(c is MonoBehaviour) || c.destroyed) continue;

@@ -193,7 +193,7 @@ namespace UnityEngine
 
         internal static void Write(string message)
         {
-            string text = richText.Replace(message, "").TrimEnd();
+            string text = richText.Replace(message, "").Trim();
             Log.Add(text);
             Output?.Invoke(text);
         }
