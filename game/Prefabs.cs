@@ -30,7 +30,11 @@ namespace Juego
                     p.fight_Music = Arte.Sonido("musica_Pelea_" + n, 120);
                     p.Seleccion_FaceFlag = Arte.Textura("cara_" + n);
                     p.Seleccion_FighterArt = Arte.Textura("arte_" + n);
-                    string[] Texto(int k) { return new[] { n + ", viñeta " + k + ": el camino al campeonato sigue.", n + ", panel " + k + ": the road to the title goes on." }; }
+                    string[] Texto(int k)
+                    {
+                        return new[] { n + ", viñeta " + k + ": el camino al campeonato sigue; cada golpe cuenta y el rival de esta noche no perdona errores.",
+                            n + ", panel " + k + ": the road to the title goes on; every punch counts and tonight's rival forgives no mistakes." };
+                    }
                     p.textoIntro1 = Texto(1); p.textoIntro2 = Texto(2); p.textoIntro3 = Texto(3);
                     p.textoIntro4 = Texto(4); p.textoIntro5 = Texto(5); p.textoIntro6 = Texto(6);
                 });

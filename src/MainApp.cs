@@ -1243,6 +1243,7 @@ public class MainApp : MonoBehaviour {
 				if (Input.GetKeyDown(KeyCode.Escape))
                 {
                     estadoActual = EstadosPosibles._11_SeleccionJugador;
+                    Historia_haySeleccion = false;
                 }
 				
 				if ( loadersStatus[4] != 3) 

@@ -225,7 +225,7 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         internal bool awoken, started;
-        internal Action update, lateUpdate, onGUI;
+        internal Action update, lateUpdate, onGUI, onAnimatorIK;
     }
 
     /// <summary>Finds and calls the methods that SendMessage, animation events and RPCs name.</summary>

@@ -198,6 +198,6 @@ namespace UnityEngine
             Output?.Invoke(text);
         }
 
-        internal static void Show(string what) { if (Trace) Output?.Invoke("  ~ " + what); }
+        internal static void Show(string what) { if (Trace) Output?.Invoke(string.Format(System.Globalization.CultureInfo.InvariantCulture, "  ~ {0:F2}s {1}", Time.time, what)); }
     }
 }

@@ -92,8 +92,8 @@ namespace UnityEngine
             foreach (var mb in Live<MonoBehaviour>())
                 if (Ready(mb)) Run(mb, mb.update ??= Bind(mb, "Update"));
             foreach (var a in Live<Animation>()) if (a.enabled) a.Advance(Time.deltaTime);
-            foreach (var an in Live<Animator>())
-                if (an.enabled && !an.destroyed && an.gameObject.activeInHierarchy) Messages.Send(an.gameObject, "OnAnimatorIK", 0);
+            foreach (var mb in Live<MonoBehaviour>())
+                if (Ready(mb) && mb.GetComponent<Animator>() is Animator an && an.enabled) Run(mb, mb.onAnimatorIK ??= Bind(mb, "OnAnimatorIK"));
             foreach (var mb in Live<MonoBehaviour>())
                 if (Ready(mb)) Run(mb, mb.lateUpdate ??= Bind(mb, "LateUpdate"));
             GUI.drawn.Clear();
@@ -207,7 +207,7 @@ namespace UnityEngine
             {
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsInitOnly || (f.Attributes & FieldAttributes.NotSerialized) != 0) continue;
+                    if (f.IsInitOnly) continue;
                     if (!engine && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
                     f.SetValue(to, Copy(f.GetValue(from), map));
                 }
