@@ -80,6 +80,7 @@ namespace Juego
                     p.recibeInputs = true;
                     p.fuerzaGolpe = 8f;
                     p.duracionDeEvasion = 0.5f;
+                    p.velocidadRotacion = 8f;
                     p.guantes = guantes;
                     p.puntosImpacto = puntos;
                     p.hitPrefab = golpe;

@@ -173,7 +173,11 @@ namespace UnityEngine
             if (isPlaying) Host.Show(gameObject.name + " stops " + (clipValue == null ? "nothing" : clipValue.name));
             isPlaying = false;
         }
-        public void PlayOneShot(AudioClip c) { lastOneShot = c; }
+        public void PlayOneShot(AudioClip c)
+        {
+            lastOneShot = c;
+            Host.Show(gameObject.name + " plays once " + (c == null ? "nothing" : c.name));
+        }
     }
 
     public class Texture : Object { }
