@@ -13,11 +13,34 @@ static class Partida
     /// <summary>Starts the game with the seed, runs the script and returns what was logged.</summary>
     public static List<string> Jugar(string guion, int semilla = 1)
     {
-        Host.Output = null;
-        Arranque.Iniciar(semilla);
-        Arranque.Correr(new Guion(guion));
+        Guion g = Empezar(guion, semilla);
+        Arranque.Correr(g);
         return Host.Log.ToList();
     }
+
+    /// <summary>Starts the game with the seed; the script is run with Hasta.</summary>
+    public static Guion Empezar(string guion, int semilla = 1)
+    {
+        Host.Output = null;
+        Arranque.Iniciar(semilla);
+        return new Guion(guion);
+    }
+
+    /// <summary>Runs the script's frames until the condition holds; false if the script ends first.</summary>
+    public static bool Hasta(Guion g, System.Func<bool> condicion)
+    {
+        while (!condicion())
+        {
+            if (!g.SiguienteFrame()) return false;
+            Host.Step();
+            g.FrameTerminado();
+        }
+        return true;
+    }
+
+    public static bool En(MainApp.EstadosPosibles estado) { return App.estadoActual == estado; }
+
+    public static int Veces(string linea) { return Host.Log.Count(l => l == linea); }
 
     public static MainApp App { get { return GameObject.FindGameObjectWithTag("AppController").GetComponent<MainApp>(); } }
 

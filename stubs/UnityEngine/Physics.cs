@@ -113,7 +113,7 @@ namespace UnityEngine
     public static class Physics
     {
         const int DefaultRaycastLayers = ~(1 << 2);
-        static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+        static List<(Collider, Collider)> touching = new List<(Collider, Collider)>();
 
         internal static void Reset() { touching.Clear(); MouseEvents.Reset(); }
 
@@ -156,7 +156,7 @@ namespace UnityEngine
         internal static void Step()
         {
             var live = Active();
-            var now = new HashSet<(Collider, Collider)>();
+            var now = new List<(Collider, Collider)>();
             for (int i = 0; i < live.Count; i++)
                 for (int j = i + 1; j < live.Count; j++)
                 {
@@ -164,10 +164,12 @@ namespace UnityEngine
                     if ((a.isTrigger || b.isTrigger) && a.gameObject != b.gameObject && Overlap(a, b)) now.Add((a, b));
                 }
             var alive = new HashSet<Collider>(live);
+            var nowSet = new HashSet<(Collider, Collider)>(now);
+            var before = new HashSet<(Collider, Collider)>(touching);
             foreach (var pair in touching)
-                if (!now.Contains(pair) && alive.Contains(pair.Item1) && alive.Contains(pair.Item2)) Send("OnTriggerExit", pair);
+                if (!nowSet.Contains(pair) && alive.Contains(pair.Item1) && alive.Contains(pair.Item2)) Send("OnTriggerExit", pair);
             foreach (var pair in now)
-                if (!touching.Contains(pair)) Send("OnTriggerEnter", pair);
+                if (!before.Contains(pair)) Send("OnTriggerEnter", pair);
             touching = now;
         }
 
