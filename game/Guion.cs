@@ -14,7 +14,8 @@
 //   tilt X Y Z                  the accelerometer's reading
 //
 // Points are in pixels from the bottom left. "@OBJECT" is the screen point of a named active object
-// as its camera sees it (for touches, the camera carrying the touch manager).
+// as its camera sees it (for touches, the camera carrying the touch manager), kept on the screen
+// when the object sits at its edge; a hidden object is aimed at where it is.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -110,7 +111,12 @@ namespace Juego
         {
             if (!c[i].StartsWith("@")) return new Vector3(F(c[i]), F(c[i + 1]), 0);
             string nombre = c[i].Substring(1);
-            GameObject go = GameObject.Find(nombre) ?? throw new FormatException("No active object named " + nombre);
+            GameObject go = GameObject.Find(nombre) ?? Host.FindInScene(nombre) ?? throw new FormatException("No object named " + nombre);
+            return EnPantalla(go, nombre, toque);
+        }
+
+        static Vector3 EnPantalla(GameObject go, string nombre, bool toque)
+        {
             Vector3 centro = go.collider != null ? go.collider.transform.TransformPoint(Centro(go.collider)) : go.transform.position;
             var camaras = UnityEngine.Object.FindObjectsOfType<Camera>()
                 .Where(k => k.enabled)
@@ -119,7 +125,8 @@ namespace Juego
             foreach (var cam in camaras)
             {
                 Vector3 s = cam.WorldToScreenPoint(centro);
-                if (s.z > 0 && s.x >= 0 && s.x <= Screen.width && s.y >= 0 && s.y <= Screen.height) return new Vector3(s.x, s.y, 0);
+                if (s.z > 0 && s.x >= -50 && s.x <= Screen.width + 50 && s.y >= -50 && s.y <= Screen.height + 50)
+                    return new Vector3(Mathf.Clamp(s.x, 0, Screen.width - 1), Mathf.Clamp(s.y, 0, Screen.height - 1), 0);
             }
             throw new FormatException("No camera sees " + nombre);
         }

@@ -63,7 +63,12 @@ namespace Juego
             string texto = script == null || script == "-" ? Console.In.ReadToEnd() : File.ReadAllText(script);
             var guion = new Guion(texto);
             Iniciar(semilla);
-            Correr(guion);
+            try { Correr(guion); }
+            catch (FormatException e)
+            {
+                Console.Error.WriteLine("input script, frame " + Time.frameCount + ": " + e.Message);
+                return 2;
+            }
             Console.WriteLine(Host.QuitRequested ? "(Application.Quit at frame " + Time.frameCount + ")" : "(end of the input script at frame " + Time.frameCount + ")");
             Network.Disconnect(200);
             return 0;

@@ -176,6 +176,9 @@ namespace UnityEngine
             finally { World.buildingPrefab = was; }
         }
 
+        /// <summary>A scene object by name, active or not (the device aims at hidden objects too).</summary>
+        public static GameObject FindInScene(string name) { return World.objects.FirstOrDefault(g => !g.destroyed && g.name == name); }
+
         /// <summary>Runs one frame at the fixed step.</summary>
         public static void Step()
         {
