@@ -15,7 +15,8 @@
 //
 // Points are in pixels from the bottom left. "@OBJECT" is the screen point of a named active object
 // as its camera sees it (for touches, the camera carrying the touch manager), kept on the screen
-// when the object sits at its edge; a hidden object is aimed at where it is.
+// when the object sits at its edge; a hidden object is aimed at where it is, and a command aimed at an
+// object that is not in the scene does nothing.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -86,9 +87,11 @@ namespace Juego
                     break;
                 case "keydown": d.SetKey(Device.ParseKey(c[1]), true); break;
                 case "keyup": d.SetKey(Device.ParseKey(c[1]), false); break;
-                case "mouse": d.MousePosition = Punto(c, 1, false); break;
+                case "mouse": d.MousePosition = Punto(c, 1, false) ?? d.MousePosition; break;
                 case "click":
-                    d.MousePosition = Punto(c, 1, false);
+                    Vector3? donde = Punto(c, 1, false);
+                    if (donde == null) break;
+                    d.MousePosition = donde.Value;
                     d.SetMouseButton(0, true);
                     alTerminarFrame.Add(() => d.SetMouseButton(0, false));
                     break;
@@ -98,7 +101,9 @@ namespace Juego
                     int id = int.Parse(c[2]);
                     var fase = c[1] == "begin" ? TouchPhase.Began : c[1] == "move" ? TouchPhase.Moved : TouchPhase.Ended;
                     int i = d.Touches.FindIndex(t => t.fingerId == id);
-                    Vector2 p = c.Length > 3 ? (Vector2)Punto(c, 3, true) : i >= 0 ? d.Touches[i].position : Vector2.zero;
+                    Vector3? punto = c.Length > 3 ? Punto(c, 3, true) : i >= 0 ? d.Touches[i].position : (Vector3?)null;
+                    if (punto == null) break;
+                    Vector2 p = punto.Value;
                     var toque = new Touch { fingerId = id, position = p, phase = fase, tapCount = 1 };
                     if (i >= 0) d.Touches[i] = toque; else d.Touches.Add(toque);
                     break;
@@ -107,12 +112,14 @@ namespace Juego
             }
         }
 
-        static Vector3 Punto(string[] c, int i, bool toque)
+        /// <summary>The screen point aimed at; null when the named object is not in the scene, so
+        /// the finger or click lands nowhere.</summary>
+        static Vector3? Punto(string[] c, int i, bool toque)
         {
             if (!c[i].StartsWith("@")) return new Vector3(F(c[i]), F(c[i + 1]), 0);
             string nombre = c[i].Substring(1);
-            GameObject go = GameObject.Find(nombre) ?? Host.FindInScene(nombre) ?? throw new FormatException("No object named " + nombre);
-            return EnPantalla(go, nombre, toque);
+            GameObject go = GameObject.Find(nombre) ?? Host.FindInScene(nombre);
+            return go == null ? (Vector3?)null : EnPantalla(go, nombre, toque);
         }
 
         static Vector3 EnPantalla(GameObject go, string nombre, bool toque)

@@ -1,0 +1,56 @@
+// LAN VS: two game processes on this machine, one hosting and one joining, fighting by touch.
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using Juego;
+using Xunit;
+
+public class RedTests
+{
+    /// <summary>Holds the stick forward and taps the given button (if any) about three times a
+    /// second, with a click on the result screen's button, which does nothing until that screen
+    /// shows.</summary>
+    static string Pelear(string boton, int segundos)
+    {
+        string toque = (boton == null ? "wait 2\n" : $"touch begin 1 @{boton}\nwait 1\ntouch end 1\nwait 1\n") + "click @Continuar_ES\nwait 16\n";
+        string segundo = "touch begin 0 @Stick\nwait 1\ntouch move 0 140 173\nwait 1\n" + toque + toque + toque;
+        return string.Concat(Enumerable.Repeat(segundo, segundos)) + "touch end 0\nwait 60\n";
+    }
+
+    static Process Juego(string guion, string nombre)
+    {
+        string archivo = Path.Combine(Path.GetTempPath(), "lan_" + nombre + "_" + Environment.ProcessId + ".txt");
+        File.WriteAllText(archivo, guion);
+        string dll = Path.Combine(AppContext.BaseDirectory, "game.dll");
+        var info = new ProcessStartInfo("dotnet", $"\"{dll}\" --script \"{archivo}\" --seed 1 --lan 127.0.0.1") { RedirectStandardOutput = true, UseShellExecute = false };
+        return Process.Start(info);
+    }
+
+    [Fact]
+    public void Two_games_host_and_join_fight_and_one_sees_the_win_the_other_the_loss()
+    {
+        const string menu = "wait 10\npress A\nwait 10\npress X\nwait 40\n";
+        Process anfitrion = Juego(menu + "press A\nwait 40\nclick @Continuar_ES\nwait 5\nclick @Hospedar_ES\nwait 60\n" + Pelear("Boton_X", 48), "host");
+        var salidaAnfitrion = new System.Collections.Generic.List<string>();
+        string linea;
+        while ((linea = anfitrion.StandardOutput.ReadLine()) != null && !linea.StartsWith("Server initialized")) salidaAnfitrion.Add(linea);
+        Task<string> resto = anfitrion.StandardOutput.ReadToEndAsync();
+        Process invitado = Juego(menu + "axis Horizontal 1\nwait 3\naxis Horizontal 0\nwait 3\npress A\nwait 40\nclick @Continuar_ES\nwait 5\nclick @Buscar_ES\nwait 5\n"
+            + "click @BotonConectar_ES\nwait 60\n" + Pelear(null, 48), "guest");
+        string salidaInvitado = invitado.StandardOutput.ReadToEnd();
+        Assert.True(invitado.WaitForExit(180000) && anfitrion.WaitForExit(60000));
+        string todoAnfitrion = string.Join("\n", salidaAnfitrion) + "\n" + resto.Result;
+        Assert.Contains("Conectado Cliente 1", salidaInvitado);
+        foreach (string salida in new[] { todoAnfitrion, salidaInvitado })
+        {
+            var estados = Partida.Estados(salida.Split('\n').Select(l => l.Trim()));
+            string resumen = string.Join("\n", salida.Split('\n').Where(l => l.StartsWith("[ MainApp") || l.Contains("Wins") || l.StartsWith("(")));
+            Assert.True(estados.SkipWhile(e => e != "19").Take(6).SequenceEqual(new[] { "19", "10", "14", "16", "20", "05" }), resumen);
+            Assert.Equal(2, salida.Split('\n').Count(l => l.Trim() == "Player 1 Wins!"));
+        }
+        Assert.Contains("\nVictoria\n", todoAnfitrion);
+        Assert.Contains("\nDerrota\n", salidaInvitado);
+    }
+}
