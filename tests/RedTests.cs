@@ -11,7 +11,8 @@ public class RedTests
 {
     /// <summary>Holds the stick forward and taps the given button (if any) about three times a
     /// second, with a click on the result screen's button, which does nothing until that screen
-    /// shows.</summary>
+    /// shows. Once the match is over the games are no longer paced, so a long script costs
+    /// nothing.</summary>
     static string Pelear(string boton, int segundos)
     {
         string toque = (boton == null ? "wait 2\n" : $"touch begin 1 @{boton}\nwait 1\ntouch end 1\nwait 1\n") + "click @Continuar_ES\nwait 16\n";
@@ -32,13 +33,13 @@ public class RedTests
     public void Two_games_host_and_join_fight_and_one_sees_the_win_the_other_the_loss()
     {
         const string menu = "wait 10\npress A\nwait 10\npress X\nwait 40\n";
-        Process anfitrion = Juego(menu + "press A\nwait 40\nclick @Continuar_ES\nwait 5\nclick @Hospedar_ES\nwait 60\n" + Pelear("Boton_X", 48), "host");
+        Process anfitrion = Juego(menu + "press A\nwait 40\nclick @Continuar_ES\nwait 5\nclick @Hospedar_ES\nwait 60\n" + Pelear("Boton_X", 90), "host");
         var salidaAnfitrion = new System.Collections.Generic.List<string>();
         string linea;
         while ((linea = anfitrion.StandardOutput.ReadLine()) != null && !linea.StartsWith("Server initialized")) salidaAnfitrion.Add(linea);
         Task<string> resto = anfitrion.StandardOutput.ReadToEndAsync();
         Process invitado = Juego(menu + "axis Horizontal 1\nwait 3\naxis Horizontal 0\nwait 3\npress A\nwait 40\nclick @Continuar_ES\nwait 5\nclick @Buscar_ES\nwait 5\n"
-            + "click @BotonConectar_ES\nwait 60\n" + Pelear(null, 48), "guest");
+            + "click @BotonConectar_ES\nwait 60\n" + Pelear(null, 90), "guest");
         string salidaInvitado = invitado.StandardOutput.ReadToEnd();
         Assert.True(invitado.WaitForExit(180000) && anfitrion.WaitForExit(60000));
         string todoAnfitrion = string.Join("\n", salidaAnfitrion) + "\n" + resto.Result;
