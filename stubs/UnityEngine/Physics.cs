@@ -1,6 +1,7 @@
 // Stand-in for the Unity 4 engine: physics in its plainest form. Sphere and box colliders, trigger
-// enter and exit between overlapping colliders, raycasts with distance and layer mask, and the
-// mouse messages (OnMouseDown and the rest) sent to the collider under the pointer.
+// enter and exit between overlapping colliders, raycasts with distance and layer mask (blind to the
+// colliders they start in), and the mouse messages (OnMouseDown and the rest) sent to the collider
+// under the pointer.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -131,6 +132,8 @@ namespace UnityEngine
             foreach (var c in Active())
             {
                 if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
+                // As in Unity, a ray that starts inside a collider does not detect it.
+                if (Vector3.Distance(c.Closest(ray.origin), ray.origin) < 1e-6f) continue;
                 if (!c.Raycast(ray, out float d, out Vector3 n) || d > maxDistance) continue;
                 if (found && d >= hitInfo.distance) continue;
                 found = true;
