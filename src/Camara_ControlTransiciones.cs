@@ -47,6 +47,7 @@ public class Camara_ControlTransiciones : MonoBehaviour {
 		vtargets = new Vector3[posiciones.Length];
 		ActualizaReferenciaAPosiciones ();
 		vtargetNuevo = vtargetAnterior = vtargets [0];
+		lookTarget = orbitTarget;
 	}//Fin de start
 	
 	// Update is called once per frame

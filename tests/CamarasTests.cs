@@ -32,6 +32,7 @@ public class CamarasTests
         r.camara.posicionVS = r.vs;
         r.camara.centroVS = Objeto("CentroVS").transform;
         r.camara.orbitPoint = orbita.transform;
+        r.camara.orbitTarget = Objeto("MiraCamara").transform;
         r.camara.orbit = orbita;
         r.camara.posiciones = Enumerable.Repeat(r.vs, 8).ToArray();
         r.camara.targets = Enumerable.Repeat(r.camara.centroVS, 8).ToArray();
@@ -89,7 +90,7 @@ public class CamarasTests
         Assert.Equal(0.6f, Plano(orbita.position, r.p2.position), 2);
     }
 
-    [Fact(Skip = "Fault in Camara_ControlTransiciones: its private lookTarget is never assigned, so Update throws a NullReferenceException before it aims the camera or reads keys 3 and 4")]
+    [Fact]
     public void The_transition_camera_looks_at_its_target_and_steps_with_keys_3_and_4()
     {
         Rig r = Montar();

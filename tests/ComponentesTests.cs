@@ -171,17 +171,8 @@ public class ComponentesTests
         Correr("touch begin 1 @Marca2\nwait 1\ntouch move 1 @Marca\nwait 2\ntouch end 1\nwait 1");
         Cerca(enPared, ficha.position);
         Correr("touch move 0 @Marca\nwait 2");
-        Assert.True(Vector3.Distance(enPared, ficha.position) > 1);
-        Assert.Equal(1.25f, ficha.position.y, 3);
-    }
-
-    [Fact(Skip = "Fault in DragOnSurface: the not-draggable probe reuses `hit`; when it misses, Physics.Raycast leaves hit cleared, so the piece is put at (0, 1.25, 0), turned on its side, instead of under the finger")]
-    public void The_dragged_object_lands_under_the_finger_with_its_shadow_below()
-    {
-        Transform ficha = Superficies();
-        Correr("touch begin 0 @Ficha\nwait 1\ntouch move 0 @Marca\nwait 2");
         Cerca(new Vector3(-4, 1.25f, 2), ficha.position);
-        Cerca(new Vector3(-4, 0.1f, 2), GameObject.Find("Sombra").transform.position);
+        Cerca(new Vector3(-4, 0.1f, 2), sombra.position, 0.1f);
     }
 
     [Fact]

@@ -45,7 +45,7 @@ static class Escena
 
     public static void Cerca(Vector3 esperado, Vector3 real, float tolerancia = 0.01f)
     {
-        Assert.True(Vector3.Distance(esperado, real) < tolerancia, $"expected {esperado}, got {real}");
+        Assert.True(Vector3.Distance(esperado, real) < tolerancia, $"expected {esperado}, got ({real.x:F3}, {real.y:F3}, {real.z:F3})");
     }
 }
 

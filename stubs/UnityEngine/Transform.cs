@@ -100,8 +100,9 @@ namespace UnityEngine
             rotation = q * rotation;
         }
 
-        public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
-        public void LookAt(Transform target, Vector3 worldUp) { LookAt(target.position, worldUp); }
+        public void LookAt(Transform target) { LookAt(target, Vector3.up); }
+        /// <summary>A missing target is ignored, as Unity does.</summary>
+        public void LookAt(Transform target, Vector3 worldUp) { if (target) LookAt(target.position, worldUp); }
         public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
         public void LookAt(Vector3 worldPosition, Vector3 worldUp)
         {
