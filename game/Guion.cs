@@ -104,7 +104,7 @@ namespace Juego
                     Vector3? punto = c.Length > 3 ? Punto(c, 3, true) : i >= 0 ? d.Touches[i].position : (Vector3?)null;
                     if (punto == null) break;
                     Vector2 p = punto.Value;
-                    var toque = new Touch { fingerId = id, position = p, phase = fase, tapCount = 1 };
+                    var toque = new Touch { fingerId = id, position = p, phase = fase };
                     if (i >= 0) d.Touches[i] = toque; else d.Touches.Add(toque);
                     break;
                 case "tilt": d.Acceleration = new Vector3(F(c[1]), F(c[2]), F(c[3])); break;

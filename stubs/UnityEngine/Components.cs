@@ -17,11 +17,6 @@ namespace UnityEngine
         public float aspect { get { return (float)Screen.width / Screen.height; } }
         float TanHalf { get { return Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad); } }
 
-        public static Camera main
-        {
-            get { return World.Live<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera")); }
-        }
-
         /// <summary>Perspective projection from the camera's transform; z is the depth in front of it.</summary>
         public Vector3 WorldToScreenPoint(Vector3 p)
         {
@@ -118,8 +113,6 @@ namespace UnityEngine
     {
         Dictionary<int, object> parameters = new Dictionary<int, object>();
         Dictionary<int, float> layerWeights = new Dictionary<int, float>();
-        public Vector3 lookAtPosition { get; private set; }
-        public float lookAtWeight { get; private set; }
 
         public static int StringToHash(string name)
         {
@@ -142,8 +135,9 @@ namespace UnityEngine
         public float GetFloat(int id) { return Get<float>(id); }
         public void SetLayerWeight(int layerIndex, float weight) { layerWeights[layerIndex] = weight; }
         public float GetLayerWeight(int layerIndex) { return layerWeights.TryGetValue(layerIndex, out float w) ? w : 0f; }
-        public void SetLookAtPosition(Vector3 position) { lookAtPosition = position; }
-        public void SetLookAtWeight(float weight, float bodyWeight, float headWeight, float eyesWeight, float clampWeight) { lookAtWeight = weight; }
+        /// <summary>Inverse kinematics is part of the renderer's pose; nothing is posed here.</summary>
+        public void SetLookAtPosition(Vector3 position) { }
+        public void SetLookAtWeight(float weight, float bodyWeight, float headWeight, float eyesWeight, float clampWeight) { }
     }
 
     public class AudioClip : Object
@@ -161,7 +155,6 @@ namespace UnityEngine
         AudioClip clipValue;
         public AudioClip clip { get { return clipValue; } set { clipValue = value; } }
         public bool isPlaying { get; private set; }
-        public AudioClip lastOneShot { get; private set; }
 
         public void Play()
         {
@@ -175,7 +168,6 @@ namespace UnityEngine
         }
         public void PlayOneShot(AudioClip c)
         {
-            lastOneShot = c;
             Host.Show(gameObject.name + " plays once " + (c == null ? "nothing" : c.name));
         }
     }

@@ -21,7 +21,6 @@ namespace UnityEngine
     {
         internal int id;
         internal NetworkViewID(int id) { this.id = id; }
-        public static NetworkViewID unassigned { get { return new NetworkViewID(0); } }
         public static bool operator ==(NetworkViewID a, NetworkViewID b) { return a.id == b.id; }
         public static bool operator !=(NetworkViewID a, NetworkViewID b) { return a.id != b.id; }
         public override bool Equals(object o) { return o is NetworkViewID v && v.id == id; }
@@ -32,7 +31,6 @@ namespace UnityEngine
     public struct NetworkPlayer
     {
         public string ipAddress { get; internal set; }
-        public int port { get; internal set; }
     }
 
     public class HostData
@@ -104,7 +102,7 @@ namespace UnityEngine
             var tcp = new TcpClient { NoDelay = true };
             try { tcp.Connect(IPAddress.Parse(ip), remotePort); }
             catch (SocketException e) { Debug.LogError("Failed to connect to " + ip + ":" + remotePort + ": " + e.Message); return; }
-            peers.Add(new Peer { tcp = tcp, stream = tcp.GetStream(), player = new NetworkPlayer { ipAddress = ip, port = remotePort } });
+            peers.Add(new Peer { tcp = tcp, stream = tcp.GetStream(), player = new NetworkPlayer { ipAddress = ip } });
             isClient = true;
             connectedPending = true;
         }
@@ -131,7 +129,7 @@ namespace UnityEngine
                 TcpClient tcp = listener.AcceptTcpClient();
                 tcp.NoDelay = true;
                 var ep = (IPEndPoint)tcp.Client.RemoteEndPoint;
-                var peer = new Peer { tcp = tcp, stream = tcp.GetStream(), player = new NetworkPlayer { ipAddress = ep.Address.ToString(), port = ep.Port } };
+                var peer = new Peer { tcp = tcp, stream = tcp.GetStream(), player = new NetworkPlayer { ipAddress = ep.Address.ToString() } };
                 peers.Add(peer);
                 ToEveryScript("OnPlayerConnected", peer.player);
             }

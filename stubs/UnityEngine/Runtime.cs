@@ -43,9 +43,7 @@ namespace UnityEngine
     {
         public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
-        public int tapCount { get; set; }
     }
 
     /// <summary>The input device: what the host sets before each frame and Input reads.</summary>
@@ -91,9 +89,7 @@ namespace UnityEngine
         public static float GetAxisRaw(string name) { return GetAxis(name); }
         public static bool GetKey(KeyCode key) { return d.keys.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return d.keys.Contains(key) && !d.lastKeys.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return !d.keys.Contains(key) && d.lastKeys.Contains(key); }
         public static bool GetKey(string name) { return GetKey(Device.ParseKey(name)); }
-        public static bool GetKeyDown(string name) { return GetKeyDown(Device.ParseKey(name)); }
         public static bool GetMouseButton(int button) { return d.mouse[button]; }
         public static bool GetMouseButtonDown(int button) { return d.mouse[button] && !d.lastMouse[button]; }
         public static bool GetMouseButtonUp(int button) { return !d.mouse[button] && d.lastMouse[button]; }
@@ -101,7 +97,6 @@ namespace UnityEngine
         public static Vector3 acceleration { get { return d.Acceleration; } }
         public static Touch[] touches { get { return d.Touches.ToArray(); } }
         public static int touchCount { get { return d.Touches.Count; } }
-        public static Touch GetTouch(int index) { return d.Touches[index]; }
     }
 
     public static class Debug

@@ -1,12 +1,11 @@
 // Stand-in for the Unity 4 engine: Transform, the parent/child hierarchy with local and world pose.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
     public enum Space { World, Self }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         Vector3 localPos;
         Quaternion localRot = Quaternion.identity;
@@ -39,7 +38,6 @@ namespace UnityEngine
         public Transform root { get { Transform t = this; while (t.parentValue != null) t = t.parentValue; return t; } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
-        public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
         /// <summary>Setting the parent keeps the world pose, as Unity does.</summary>
         public Transform parent
