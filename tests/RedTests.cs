@@ -10,14 +10,14 @@ using Xunit;
 public class RedTests
 {
     /// <summary>Holds the stick forward and taps the given button (if any) about three times a
-    /// second, with a click on the result screen's button, which does nothing until that screen
-    /// shows. Once the match is over the games are no longer paced, so a long script costs
-    /// nothing.</summary>
+    /// second, then clicks the result screen's button. Once the match is over the games are no
+    /// longer paced, so a long script costs nothing.</summary>
     static string Pelear(string boton, int segundos)
     {
-        string toque = (boton == null ? "wait 2\n" : $"touch begin 1 @{boton}\nwait 1\ntouch end 1\nwait 1\n") + "click @Continuar_ES\nwait 16\n";
+        string toque = (boton == null ? "wait 2\n" : $"touch begin 1 @{boton}\nwait 1\ntouch end 1\nwait 1\n") + "wait 18\n";
         string segundo = "touch begin 0 @Stick\nwait 1\ntouch move 0 140 173\nwait 1\n" + toque + toque + toque;
-        return string.Concat(Enumerable.Repeat(segundo, segundos)) + "touch end 0\nwait 60\n";
+        return string.Concat(Enumerable.Repeat(segundo, segundos)) + "touch end 0\nwait 120\n"
+            + string.Concat(Enumerable.Repeat("click @Continuar_ES\nwait 20\n", 10));
     }
 
     static Process Juego(string guion, string nombre)

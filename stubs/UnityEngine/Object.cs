@@ -217,7 +217,7 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         internal bool awoken, started;
-        internal Action update, lateUpdate, onGUI, onAnimatorIK;
+        internal readonly Dictionary<string, Action> bound = new Dictionary<string, Action>();
     }
 
     /// <summary>Finds and calls the methods that SendMessage, animation events and RPCs name.</summary>

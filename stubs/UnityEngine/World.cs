@@ -78,27 +78,30 @@ namespace UnityEngine
             }
         }
 
-        static void Run(MonoBehaviour mb, Action a)
+        /// <summary>Calls the method on every started, enabled behaviour of an active object; an
+        /// exception is logged and the others still run, as in Unity.</summary>
+        static void Pass(string method, Func<MonoBehaviour, bool> also = null)
         {
-            if (a == None) return;
-            try { a(); }
-            catch (Exception e) { Debug.LogException(e); }
+            foreach (var mb in Live<MonoBehaviour>())
+            {
+                if (!Ready(mb) || (also != null && !also(mb))) continue;
+                if (!mb.bound.TryGetValue(method, out Action a)) mb.bound[method] = a = Bind(mb, method);
+                if (a == None) continue;
+                try { a(); }
+                catch (Exception e) { Debug.LogException(e); }
+            }
         }
 
         internal static void Frame()
         {
             StartPass();
             Physics.Step();
-            foreach (var mb in Live<MonoBehaviour>())
-                if (Ready(mb)) Run(mb, mb.update ??= Bind(mb, "Update"));
+            Pass("Update");
             foreach (var a in Live<Animation>()) if (a.enabled) a.Advance(Time.deltaTime);
-            foreach (var mb in Live<MonoBehaviour>())
-                if (Ready(mb) && mb.GetComponent<Animator>() is Animator an && an.enabled) Run(mb, mb.onAnimatorIK ??= Bind(mb, "OnAnimatorIK"));
-            foreach (var mb in Live<MonoBehaviour>())
-                if (Ready(mb)) Run(mb, mb.lateUpdate ??= Bind(mb, "LateUpdate"));
+            Pass("OnAnimatorIK", mb => mb.GetComponent<Animator>() is Animator an && an.enabled);
+            Pass("LateUpdate");
             GUI.drawn.Clear();
-            foreach (var mb in Live<MonoBehaviour>())
-                if (Ready(mb)) Run(mb, mb.onGUI ??= Bind(mb, "OnGUI"));
+            Pass("OnGUI");
             EndOfFrame();
         }
 
