@@ -124,7 +124,7 @@ namespace Juego
 
         static Vector3 EnPantalla(GameObject go, string nombre, bool toque)
         {
-            Vector3 centro = go.collider != null ? go.collider.transform.TransformPoint(Centro(go.collider)) : go.transform.position;
+            Vector3 centro = go.collider != null ? go.transform.TransformPoint(Centro(go.collider)) : go.transform.position;
             var camaras = UnityEngine.Object.FindObjectsOfType<Camera>()
                 .Where(k => k.enabled)
                 .OrderByDescending(k => toque && k.GetComponent<CameraTo3D>() != null)
