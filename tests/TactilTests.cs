@@ -35,19 +35,12 @@ public class TactilTests
         void OnTouchExit(int dedo) { recibidos.Add("exit " + dedo); }
     }
 
-    static Tocado Boton(string nombre, float x)
-    {
-        var go = new GameObject(nombre);
-        go.transform.position = new Vector3(x, 0, 10);
-        go.AddComponent<BoxCollider>();
-        return go.AddComponent<Tocado>();
-    }
+    static Tocado Boton(string nombre, float x) { return Escena.Caja(nombre, x, 0, 10).AddComponent<Tocado>(); }
 
     [Fact]
     public void The_touch_manager_keeps_finger_slots_and_tells_objects_down_enter_exit_and_up()
     {
-        Host.Output = null;
-        Host.Reset(1);
+        Escena.Nueva();
         CameraTo3D manager = new GameObject("Camara").AddComponent<CameraTo3D>();
         manager.gameObject.AddComponent<Camera>();
         Tocado a = Boton("A", -2), b = Boton("B", 2);
