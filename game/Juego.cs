@@ -20,7 +20,8 @@ namespace Juego
             return Escenas.MainApp();
         }
 
-        /// <summary>Runs the script's frames; a network match runs at wall-clock pace.</summary>
+        /// <summary>Runs the script's frames; a network match, and the LAN connection screen that
+        /// waits on the other game, run at wall-clock pace.</summary>
         public static void Correr(Guion guion)
         {
             var reloj = Stopwatch.StartNew();
@@ -30,7 +31,7 @@ namespace Juego
                 Host.Step();
                 guion.FrameTerminado();
                 tiempoJuego += Host.FrameTime;
-                if (Network.isServer || Network.isClient)
+                if (Network.isServer || Network.isClient || GameObject.FindGameObjectWithTag("Conexion") != null)
                 {
                     double adelanto = tiempoJuego - reloj.Elapsed.TotalSeconds;
                     if (adelanto > 0) System.Threading.Thread.Sleep(TimeSpan.FromSeconds(adelanto));

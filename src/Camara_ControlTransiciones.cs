@@ -41,8 +41,8 @@ public class Camara_ControlTransiciones : MonoBehaviour {
 	// Use this for initialization
 	void Start () 
 	{
-		// Sized from the inspector array; ActivaCamara later sets eight entries, and the loop over
-		// posiciones relies on both arrays matching.
+		// Sized from the inspector array; ActivaCamara resizes them when it sets its eight entries,
+		// since the loop over posiciones relies on both arrays matching.
 		vposiciones = new Vector3[posiciones.Length];
 		vtargets = new Vector3[posiciones.Length];
 		ActualizaReferenciaAPosiciones ();
@@ -61,8 +61,8 @@ public class Camara_ControlTransiciones : MonoBehaviour {
 			//Checar si está en transicion
 			if (transicion)
 			{
-				// Progress is accumulated time times velocidad and ends once it reaches velocidad.
-				porcentaje = (porcentaje + Time.deltaTime) * velocidad;
+				// Progress is the time since the change; the transition lasts velocidad seconds.
+				porcentaje += Time.deltaTime;
 				//Lerp between positions
 				if(porcentaje < velocidad)
 				{
@@ -122,6 +122,8 @@ public class Camara_ControlTransiciones : MonoBehaviour {
 		targets [3] = tComboP2_A;
 		targets [4] = tComboP2_B;
 		targets [5] = tOrbitRing; targets [6] = tOrbitP1; targets [7] = tOrbitP2;
+		vposiciones = new Vector3[posiciones.Length];
+		vtargets = new Vector3[posiciones.Length];
 		//Asignando orbit helpers
 		orbit.GetComponent<Camera_OrbitHelper> ().centros [0] = targets[5];
 		orbit.GetComponent<Camera_OrbitHelper> ().centros [1] = targets[6];

@@ -148,9 +148,9 @@ public class ComboSystem : MonoBehaviour {
 
 		if (recibeInputsHumanos || recibeInputsIA)
 		{
-			// Up becomes Off only on a frame where buttonUpEvent is already set when Update
-			// starts. LateUpdate clears that flag at the end of every frame.
-			if (buttonUpEvent)
+			// Up becomes Off on the next frame: LateUpdate clears buttonUpEvent at the end of every
+			// frame, so it is only set here when a release came earlier in this same frame.
+			if (!buttonUpEvent)
 			{
 				for(int i=0; i<botonEstado.Length; i++)
 				{

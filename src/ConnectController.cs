@@ -58,8 +58,9 @@ public class ConnectController : MonoBehaviour
 		if(!mainAppController){
 			Debug.Log("No hay controlador de la Aplicacion, correr desde la escena _MainApp");
 		}
-
-		idiomaSeleccionado = mainAppController.GetComponent<MainApp>().getIdioma();
+		else{
+			idiomaSeleccionado = mainAppController.GetComponent<MainApp>().getIdioma();
+		}
 		activar_menus ();
 
 		// Built here, so conectarServidor and Update can only send after Start has run.
@@ -74,13 +75,16 @@ public class ConnectController : MonoBehaviour
 			if(IPServer == null)
 			{
 				IPEndPoint sender = new IPEndPoint(IPAddress.Any, 0);
-				// Receive blocks the main thread until a datagram arrives, so the game freezes on
+				// Receive is only called once a datagram is waiting, so the game keeps running on
 				// this screen until a host broadcasts.
-				byte[] data = client.Receive(ref sender);
+				if(client.Available > 0){
+					byte[] data = client.Receive(ref sender);
 
-				// The payload is taken as the host's IP text; the first datagram received decides
-				// which server the client joins.
-				IPServer = Encoding.UTF8.GetString(data);
+					// The payload is taken as the host's IP text; the first datagram received
+					// decides which server the client joins, and the listener is closed.
+					IPServer = Encoding.UTF8.GetString(data);
+					client.Close();
+				}
 			}
 			else
 			{
@@ -108,6 +112,9 @@ public class ConnectController : MonoBehaviour
 	{
 		mainAppController.GetComponent<MainApp>().SetIndiceEscenario(1);
 
+		if(client != null){
+			client.Close();
+		}
 		client = new UdpClient();
 		// One connection slot: only a single opponent can join.
 		Network.InitializeServer(1, connectPort);
@@ -131,6 +138,13 @@ public class ConnectController : MonoBehaviour
 		mainAppController.GetComponent<MainApp>().SerCliente();
 		esCliente = true;
 		desactivar_menus(); //Activa pantalla de conectar
+	}
+
+	void OnDestroy()
+	{
+		if(client != null){
+			client.Close();
+		}
 	}
 
 	public void conectarCliente()

@@ -249,7 +249,7 @@ public class ControlCamaraPelea : MonoBehaviour
         /***************************/
         /* ACOMODO_VS */
         /***************************/
-        acomodo_VS.Llena(centroJugadores, posicionVS.transform);
+        acomodo_VS.Llena(posicionVS.transform, centroJugadores);
     }
 
 
@@ -275,9 +275,9 @@ public class ControlCamaraPelea : MonoBehaviour
 
     bool Transicionar() {
         bool continuandoTransicion = true;
-        // Progress is scaled by transVelocidad each frame and ends when it reaches transVelocidad;
-        // the lerp factor is then transPorcentaje/transVelocidad.
-        transPorcentaje = (transPorcentaje + Time.deltaTime) * transVelocidad;
+        // Progress is the time since the change; the blend lasts transVelocidad seconds and the
+        // lerp factor is transPorcentaje/transVelocidad.
+        transPorcentaje += Time.deltaTime;
         if (transPorcentaje < transVelocidad)
         {
             gameCamera.transform.position = Vector3.Lerp(transInicial.Posicion.position, transFinal.Posicion.position, transPorcentaje * trans1sobrevelocidad);
@@ -417,9 +417,9 @@ public class ControlCamaraPelea : MonoBehaviour
                 break;
             case PosicionesCamara._05_posicionPlayer1_Victoria:
                 retorno = acomodo_Victoria_P1;
-                PreparaRotacionOrbit(centroJugadores,
-                                     rotacionEscenarioDistancia,
-                                     rotacionEscenarioAltura,
+                PreparaRotacionOrbit(jugador1.transform,
+                                     rotacionPlayer1Distancia,
+                                     rotacionPlayer1Altura,
                                      rotacionPlayer1Velocidad,
                                      rotacionPlayer1Sentido);
                 break;
@@ -431,9 +431,9 @@ public class ControlCamaraPelea : MonoBehaviour
                 break;
             case PosicionesCamara._08_posicionPlayer2_Victoria:
                 retorno = acomodo_Victoria_P2;
-                PreparaRotacionOrbit(centroJugadores,
-                                     rotacionEscenarioDistancia,
-                                     rotacionEscenarioAltura,
+                PreparaRotacionOrbit(jugador2.transform,
+                                     rotacionPlayer2Distancia,
+                                     rotacionPlayer2Altura,
                                      rotacionPlayer2Velocidad,
                                      rotacionPlayer2Sentido);
                 break;

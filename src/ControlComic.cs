@@ -171,9 +171,8 @@ public class ControlComic : MonoBehaviour {
             if (contador > maximoCaracteres)
             {
                 resultado = resultado + "\n" + word + " ";
-                // Resets to zero, not to the length of the word just moved down, so the next line
-                // can run one word past the limit.
-                contador = 0;
+                // The new line already holds the word just moved down.
+                contador = word.Length + 1;
             }
             else {
                 resultado = resultado + word + " ";

@@ -23,8 +23,10 @@ public class ControlDesconectar : MonoBehaviour {
         {
             Debug.Log("No hay controlador de la Aplicacion, correr desde la escena _MainApp");
         }
-
-        idioma = mainAppController.GetComponent<MainApp>().idiomaSeleccionado;
+        else
+        {
+            idioma = mainAppController.GetComponent<MainApp>().idiomaSeleccionado;
+        }
 
         MasterServer.ClearHostList();
         MasterServer.UnregisterHost();

@@ -139,10 +139,10 @@ public class Control_Player : MonoBehaviour {
 		controlAnimator.SetLayerWeight(layer_Impacto, layer_Impacto_Weight);
 		controlAnimator.SetBool("puedePegar", puedePegar);
 		controlAnimator.SetInteger("indicePeleador", indicePeleador);
-		// "victoria" and "derrota" start true; the animator uses them with "cinematic" and
-		// "jugable", which are set later.
-		controlAnimator.SetBool("victoria", true);
-		controlAnimator.SetBool("derrota", true);
+		// "victoria" and "derrota" start false; SetGanador or SetDerrota raises one and clears the
+		// other, and the animator uses them with "cinematic" and "jugable", which are set later.
+		controlAnimator.SetBool("victoria", false);
+		controlAnimator.SetBool("derrota", false);
 		controlAnimator.SetBool("jugable", true);
 		SPunch = Animator.StringToHash("SpecialPunch");
 		ganador = false;
@@ -646,6 +646,7 @@ public class Control_Player : MonoBehaviour {
 		cinematic = false;
 		block_IK = true;
 		controlAnimator.SetBool("victoria", true);
+		controlAnimator.SetBool("derrota", false);
 		// Random.Range with ints excludes the upper bound, so this always gives 1.
 		controlAnimator.SetInteger("tipoVictoria", Random.Range(1,2));
 		controlAnimator.SetBool("cinematic", false);
@@ -657,6 +658,7 @@ public class Control_Player : MonoBehaviour {
 		cinematic = false;
 		block_IK = true;
 		controlAnimator.SetBool("derrota", true);
+		controlAnimator.SetBool("victoria", false);
 		controlAnimator.SetInteger("tipoDerrota", lastHitBodyPart);
 		controlAnimator.SetBool("cinematic", false);
 		controlAnimator.SetBool("jugable", true);

@@ -109,14 +109,14 @@ public class DragJoystick : MonoBehaviour {
 		// For controller 2 on a network client both axes are inverted, so the same physical push
 		// reads opposite to the other player's stick.
 		if (Network.isClient && numeroControlador == 2) {
-			// InverseLerp maps the local x and z into 0..1 over posicionOriginal ±
+			// InverseLerp maps the world x and z into 0..1 over posicionOriginal ±
 			// distanciaMaxima, then Lerp maps that to 1..-1; with centre 0 and radius 2, x = 1
 			// gives 0.75, which becomes -0.5.
-			posicionNormalizada = new Vector2 (Mathf.Lerp (1.0f, -1.0f, Mathf.InverseLerp (posicionOriginal.x - distanciaMaxima, posicionOriginal.x + distanciaMaxima, gameObject.transform.localPosition.x)), Mathf.Lerp (1.0f, -1.0f, Mathf.InverseLerp (posicionOriginal.z - distanciaMaxima, posicionOriginal.z + distanciaMaxima, gameObject.transform.localPosition.z)));
+			posicionNormalizada = new Vector2 (Mathf.Lerp (1.0f, -1.0f, Mathf.InverseLerp (posicionOriginal.x - distanciaMaxima, posicionOriginal.x + distanciaMaxima, gameObject.transform.position.x)), Mathf.Lerp (1.0f, -1.0f, Mathf.InverseLerp (posicionOriginal.z - distanciaMaxima, posicionOriginal.z + distanciaMaxima, gameObject.transform.position.z)));
 		} else {
 			// Same mapping to -1..1 without inversion; the centre gives (0,0) and the edge gives
 			// ±1.
-			posicionNormalizada = new Vector2 (Mathf.Lerp (-1.0f, 1.0f, Mathf.InverseLerp (posicionOriginal.x - distanciaMaxima, posicionOriginal.x + distanciaMaxima, gameObject.transform.localPosition.x)), Mathf.Lerp (-1.0f, 1.0f, Mathf.InverseLerp (posicionOriginal.z - distanciaMaxima, posicionOriginal.z + distanciaMaxima, gameObject.transform.localPosition.z)));
+			posicionNormalizada = new Vector2 (Mathf.Lerp (-1.0f, 1.0f, Mathf.InverseLerp (posicionOriginal.x - distanciaMaxima, posicionOriginal.x + distanciaMaxima, gameObject.transform.position.x)), Mathf.Lerp (-1.0f, 1.0f, Mathf.InverseLerp (posicionOriginal.z - distanciaMaxima, posicionOriginal.z + distanciaMaxima, gameObject.transform.position.z)));
 		}
 
 

@@ -36,7 +36,7 @@ public class DragOnSurface : MonoBehaviour {
 				if (Physics.Raycast (TocadoRay, out hit, 1000f, Draggeables.value)) { //Chocó con alguna superperfície válida
 						// A hit on a not-draggable layer anywhere on the ray blocks the move, even
 						// when a draggable surface is also hit.
-						if(!Physics.Raycast (TocadoRay, out hit, 1000f, NotDraggeables.value)){
+						if(!Physics.Raycast (TocadoRay, out SurfHit, 1000f, NotDraggeables.value)){
 							// The object floats 1.25 units above the touched point.
 							transform.position = hit.point + new Vector3 (0, 1.25f, 0);
 							transform.rotation = Quaternion.LookRotation (hit.normal + (hit.normal * .1f) - transform.position, hit.normal);

@@ -35,9 +35,10 @@ public class GUI_Button : MonoBehaviour {
 	        {
 				if (touch.phase == TouchPhase.Ended && guiTexture.HitTest(touch.position)) 
 				{
-					// Sent only if the finger is over the button when it lifts. A finger that
-					// slides off first sends no SetButtonUp.
+					// Sent if the finger is over the button when it lifts; a finger that slides
+					// off first, or a cancelled touch, gets its SetButtonUp below instead.
 					listener.BroadcastMessage("SetButtonUp", buttonName, SendMessageOptions.DontRequireReceiver);
+					isDown = false;
 				}
 				
 				if (touch.phase == TouchPhase.Began && guiTexture.HitTest(touch.position)) 
@@ -75,6 +76,10 @@ public class GUI_Button : MonoBehaviour {
 		}
 		else
 		{
+			if(isDown)
+			{
+				listener.BroadcastMessage("SetButtonUp", buttonName, SendMessageOptions.DontRequireReceiver);
+			}
 			guiTexture.texture = buttonUp;
 			isDown = false;
 		}

@@ -57,6 +57,7 @@ public class LoaderScript : MonoBehaviour {
 	}
 	public void StartLoading(){
 		Debug.Log("------------ StartLoading() Loader ID: " + LoaderID);
+		levelToLoadIndex = 0;
 		Enabled = true;
 		loadProgress = 0;
 		gameObject.guiTexture.texture =LoaderFrames[0];

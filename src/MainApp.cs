@@ -526,7 +526,8 @@ public class MainApp : MonoBehaviour {
 					entrada = false;
 				}
 				
-				if (Input.GetKeyDown(KeyCode.Escape))
+				// Escape is taken once the credits are adopted, so none is left loading behind the menu.
+				if (Input.GetKeyDown(KeyCode.Escape) && loadersStatus[2] == 3)
                 {
                     estadoActual = EstadosPosibles._04_MenuPrincipal;
                 }
@@ -549,7 +550,8 @@ public class MainApp : MonoBehaviour {
 				}
 				else
 				{
-                    // The credits stay until SetStop_Creditos is called; Escape leaves earlier.
+                    // The credits stay until SetStop_Creditos is called; Escape leaves earlier once
+                    // they are shown.
                     if (!mostrandoCreditos)
                     {
                         estadoActual = EstadosPosibles._04_MenuPrincipal;
@@ -731,13 +733,12 @@ public class MainApp : MonoBehaviour {
 					banderaadds = true;
 						
 						
-					// Any banner left from the previous fight is destroyed first. Destroy takes
-					// effect at the end of the frame, so the null check below still sees the old
-					// reference on this entry and a new banner load starts only when no banner was
-					// kept.
+					// Any banner left from the previous fight is destroyed first and the reference
+					// dropped, so a new banner load starts on every entry.
 					if(scene_Banner_Pelea != null)
 					{
 						Destroy(scene_Banner_Pelea);
+						scene_Banner_Pelea = null;
 					}
 					
 					if(scene_Banner_Pelea == null)
@@ -1304,6 +1305,10 @@ public class MainApp : MonoBehaviour {
                         {
                             cliente = true;
                         }
+                        else
+                        {
+                            cliente = false;
+                        }
 					Debug.Log ("<color=\"#006666\"> [ MainApp ] 14 - Pelea </color> \n");
 
 					scene_JuegoPrincipal.GetComponent<JuegoPrincipalController>().IniciaJuego();
@@ -1824,10 +1829,9 @@ public class MainApp : MonoBehaviour {
 
                 int lastIndex = rosterTemp.Count - 1;
 
-                // Unity's int Random.Range excludes the upper bound, so r is in 0..lastIndex-1 and
-                // the new element always swaps with an earlier one; when lastIndex is 0 the range
-                // is empty and r is 0, a swap with itself.
-                int r = Random.Range(0, lastIndex);
+                // Unity's int Random.Range excludes the upper bound, so r is in 0..lastIndex and
+                // the new element may also stay where it is.
+                int r = Random.Range(0, lastIndex + 1);
 
                 int tmp = rosterTemp[lastIndex];
                 rosterTemp[lastIndex] = rosterTemp[r];

@@ -125,10 +125,10 @@ namespace UnityEngine
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, float.PositiveInfinity, DefaultRaycastLayers); }
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { return Raycast(ray, out hitInfo, maxDistance, DefaultRaycastLayers); }
-        /// <summary>As the engine does, a miss leaves hitInfo as it was.</summary>
+        /// <summary>As the engine does, a miss leaves hitInfo empty.</summary>
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
         {
-            System.Runtime.CompilerServices.Unsafe.SkipInit(out hitInfo);
+            hitInfo = default(RaycastHit);
             bool found = false;
             foreach (var c in Active())
             {

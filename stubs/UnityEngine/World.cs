@@ -151,6 +151,7 @@ namespace UnityEngine
             root.transform.parent?.children.Remove(root.transform);
             foreach (var go in GameObject.Descendants(root).ToList())
             {
+                Messages.Send(go, "OnDestroy", Messages.NoArg);
                 go.destroyed = true;
                 foreach (var c in go.components) c.destroyed = true;
                 objects.Remove(go);
