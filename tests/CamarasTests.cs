@@ -28,14 +28,14 @@ public class CamarasTests
         var cam = Objeto("CamaraTransiciones", 0, 5, -10);
         cam.AddComponent<Camera>().enabled = false;
         r.camara = cam.AddComponent<Camara_ControlTransiciones>();
-        r.camara.velocidad = 2;
+        r.camara.velocidad = 0.125f;
         r.camara.posicionVS = r.vs;
         r.camara.centroVS = Objeto("CentroVS").transform;
         r.camara.orbitPoint = orbita.transform;
         r.camara.orbitTarget = Objeto("MiraCamara").transform;
         r.camara.orbit = orbita;
-        r.camara.posiciones = Enumerable.Repeat(r.vs, 8).ToArray();
-        r.camara.targets = Enumerable.Repeat(r.camara.centroVS, 8).ToArray();
+        r.camara.posiciones = new[] { r.vs };
+        r.camara.targets = new[] { r.camara.centroVS };
         var combo = Objeto("Controles").AddComponent<ComboSystem>();
         combo.recibeInputsHumanos = true;
         Objeto("Botones", padre: combo.gameObject).AddComponent<Player_Camera_PosicionesPorBoton>().camera = cam;
@@ -152,6 +152,7 @@ public class CamarasTests
         c.jugador2 = j2.gameObject;
         c.centroEscenario = Objeto("CentroArena").transform;
         c.duracionIntro = 4;
+        c.transVelocidad = 0.5f;
         Correr("wait 1");
         Transform mosca = GameObject.Find("orbitMosca1").transform, centro = c.centroJugadores;
         var tomas = new (Transform pos, Transform mira)[]
@@ -166,6 +167,7 @@ public class CamarasTests
             c.CambiarCamara(siguiente);
             Correr("wait 10");
             Assert.Same(c.transform, cam.parent);
+            if (i == 1) Cerca(centro.position, c.gameCameraLookTarget.transform.position);
             Correr("wait 30");
             Assert.Equal(i, c.indiceCamaraActual);
             Assert.Equal("Camara: " + i, Host.Log.Last());
@@ -173,7 +175,8 @@ public class CamarasTests
             Assert.Same(tomas[i].mira, c.gameCameraLookTarget.transform.parent);
             Cerca(tomas[i].pos.position, cam.position);
             if (i == 3 || i == 7) Cerca((tomas[i].mira.position - cam.position).normalized, cam.forward);
-            if (tomas[i].pos == mosca) Assert.Equal(6f, Plano(mosca.position, centro.position), 2);
+            if (i == 1) Assert.Equal(6f, Plano(mosca.position, centro.position), 2);
+            if (i == 5 || i == 8) Assert.Equal(2f, Plano(mosca.position, (i == 5 ? j1 : j2).transform.position), 2);
         }
         var giro = GameObject.Find("orbitPivote1").GetComponent<RotateForever>();
         Assert.True(giro.enabled);

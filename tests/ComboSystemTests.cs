@@ -54,11 +54,14 @@ public class ComboSystemTests
         Partida.Frames(1);
         Host.Device.SetButton("B", false);
         Partida.Frames(1);
+        ComboSystem combo = oyente.transform.parent.GetComponent<ComboSystem>();
+        Assert.True(combo.GetButtonUp("B"));
         Host.Device.SetButton("X", true);
         Host.Device.SetButton("Y", true);
         Partida.Frames(1);
         Host.Device.SetButton("Y", false);
         Partida.Frames(2);
+        Assert.False(combo.GetButtonUp("B") || combo.GetButtonUp("Y"));
         Assert.Equal(new[] { "down B", "up B", "combined XY", "up Y" }, oyente.recibidos.Where(r => !r.StartsWith("dir")));
     }
 

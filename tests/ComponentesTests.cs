@@ -176,6 +176,23 @@ public class ComponentesTests
     }
 
     [Fact]
+    public void The_touch_stick_under_a_moved_parent_reads_zero_at_rest()
+    {
+        Nueva();
+        Objeto("App").tag = "AppController";
+        GameObject.FindGameObjectWithTag("AppController").AddComponent<MainApp>().enabled = false;
+        Camara(true).tag = "GUICamera";
+        var combo = Objeto("Controles").AddComponent<ComboSystem>();
+        combo.recibeInputsHumanos = true;
+        var stick = Objeto("Stick", 3, 0, 2, Objeto("HUD", 3, 0, 2)).AddComponent<DragJoystick>();
+        stick.distanciaMaxima = 1;
+        stick.positionListener = combo.gameObject;
+        Correr("wait 2");
+        Assert.Equal(0f, combo.GetAxisHorizontal());
+        Assert.Equal(0f, combo.GetAxisVertical());
+    }
+
+    [Fact]
     public void A_touch_drags_the_object_across_the_camera_plane_keeping_its_grip_and_a_mouse_press_makes_it_kinematic()
     {
         Nueva();

@@ -74,6 +74,9 @@ public class InterfazTests
         Correr("wait 1\ntouch end 0\nwait 1");
         Assert.Same(b.buttonUp, textura.texture);
         Assert.Equal(new[] { "down A", "hold A", "up A" }, receptor.recibidos);
+        receptor.recibidos.Clear();
+        Correr("touch begin 0 640 360\nwait 1\ntouch move 0 100 100\nwait 1\ntouch end 0\nwait 1");
+        Assert.Equal(new[] { "down A", "up A" }, receptor.recibidos);
     }
 
     [Fact]

@@ -19,7 +19,7 @@ public class MenuTests
         press A
         wait 10";
 
-    const string HastaCreditos = HastaMenu + @"
+    const string ACreditos = HastaMenu + @"
         axis Horizontal 1
         wait 3
         axis Horizontal 0
@@ -32,8 +32,9 @@ public class MenuTests
         wait 3
         axis Horizontal 0
         wait 3
-        press A
-        wait 30";
+        press A";
+
+    const string HastaCreditos = ACreditos + "\nwait 30";
 
     [Fact]
     public void Start_language_and_main_menu_wrap_to_the_credits_and_escape_quits()
@@ -67,6 +68,10 @@ public class MenuTests
     public void Escape_leaves_the_credits_before_they_end()
     {
         var log = Partida.Jugar(HastaCreditos + "\nkey escape\nwait 5");
+        Assert.Equal(new[] { "01", "02", "04", "03", "04", "05", "04" }, Partida.Estados(log));
+        Assert.False(Host.QuitRequested);
+        Assert.Empty(GameObject.FindGameObjectsWithTag("Creditos"));
+        log = Partida.Jugar(ACreditos + "\nwait 2\nkey escape\nwait 5\nkey escape\nwait 5");
         Assert.Equal(new[] { "01", "02", "04", "03", "04", "05", "04" }, Partida.Estados(log));
         Assert.False(Host.QuitRequested);
         Assert.Empty(GameObject.FindGameObjectsWithTag("Creditos"));

@@ -31,7 +31,7 @@ public class PeleaTests
     [Fact]
     public void Story_fight_against_the_AI_ends_after_two_round_wins()
     {
-        var log = Partida.Jugar(HastaPelea + "wait 470\n" + Combate(5), 4);
+        var log = Partida.Jugar(HastaPelea + "wait 470\n" + Combate(5), 20);
         int fin = log.IndexOf("[ MainApp ] 16 - Victoria");
         Assert.True(fin > 0);
         var rounds = log.Take(fin).Where(l => l.EndsWith(" Wins!")).ToList();
@@ -71,6 +71,8 @@ public class PeleaTests
         Partida.Frames(2);
         Assert.Equal(JuegoPrincipalController.estadosPelea._04_finRound, Juego.estadoPelea);
         Assert.Equal("Player 1 Wins!", Host.Log.Last(l => l.EndsWith(" Wins!")));
+        Animator perdedor = Juego.jugador2.GetComponent<Animator>();
+        Assert.True(perdedor.GetBool("derrota") && !perdedor.GetBool("victoria"));
     }
 
     [Fact]
@@ -98,6 +100,7 @@ public class PeleaTests
     public void Hits_within_the_tolerance_count_as_a_combo_and_show_its_sign()
     {
         Control_Referi referi = Round();
+        Juego.jugador2.GetComponent<Control_Player>().comboControl.gameObject.GetComponent<Player_IA>().activo = false;
         referi.ReducirVida(2, 1);
         referi.ReducirVida(2, 1);
         referi.ReducirVida(2, 1);

@@ -18,7 +18,7 @@ public class RecorridoTests
     [Fact]
     public void Story_run_won_to_the_end_shows_the_ending_comic_then_the_credits_then_the_menu()
     {
-        Guion g = Partida.Empezar(PeleaTests.HastaPelea + "wait 520\n" + PeleaTests.Combate(15) + "wait 1900", 4);
+        Guion g = Partida.Empezar(PeleaTests.HastaPelea + "wait 520\n" + PeleaTests.Combate(15) + "wait 1900", 8);
         Assert.True(Partida.Hasta(g, () => Partida.En(E._14_Pelea)));
         Assert.Equal(PistaDelRival(), Musica.clip.name);
         Assert.True(Partida.Hasta(g, () => Partida.Veces("[ MainApp ] 14 - Pelea") == 2));
@@ -34,6 +34,8 @@ public class RecorridoTests
         Assert.Equal(new[] { "14", "16", "09", "10", "14", "16", "09", "06", "05", "04" }, Partida.Estados(Host.Log).SkipWhile(e => e != "14"));
         Assert.Equal(1, Partida.Veces("[AdMob stand-in] requestInterstital ca-app-pub-0000000000000000/0000000000"));
         Assert.Equal(2, Partida.Veces("[AdMob stand-in] displayInterstital"));
+        var peleas = Host.Log.SkipWhile(l => l != "[ MainApp ] 10 - Configuracion Pelea").TakeWhile(l => l != "[ MainApp ] 06 - Final");
+        Assert.Equal(2, peleas.Count(l => l.StartsWith("[AdMob stand-in] createBanner")));
         Assert.Equal("musica_Menu", Musica.clip.name);
     }
 
@@ -52,7 +54,7 @@ public class RecorridoTests
     public void Survival_keeps_life_and_falls_between_fights_and_a_loss_shows_the_wins()
     {
         const string supervivencia = "wait 10\npress A\nwait 10\naxis Horizontal 1\nwait 3\naxis Horizontal 0\nwait 3\npress A\nwait 40\npress A\nwait 30\npress A\nwait 470\n";
-        Guion g = Partida.Empezar(supervivencia + PeleaTests.Combate(6) + "wait 6000", 4);
+        Guion g = Partida.Empezar(supervivencia + PeleaTests.Combate(6) + "wait 6000", 10);
         Assert.True(Partida.Hasta(g, () => Partida.En(E._16_Victoria)));
         float vida = Partida.App.GetVida(-1);
         Assert.InRange(vida, 1, 99);

@@ -29,29 +29,48 @@ public class RedTests
         return Process.Start(info);
     }
 
+    const string Menu = "wait 10\npress A\nwait 10\npress X\nwait 40\n";
+    const string Hospedar = "press A\nwait 40\nclick @Continuar_ES\nwait 5\nclick @Hospedar_ES\nwait 60\n";
+    const string Buscar = "axis Horizontal 1\nwait 3\naxis Horizontal 0\nwait 3\npress A\nwait 40\nclick @Continuar_ES\nwait 5\nclick @Buscar_ES\nwait ";
+    /// <summary>From the result screen through the credits back to versus in the main menu.</summary>
+    const string OtraVez = "wait 700\npress X\nwait 40\n";
+
+    /// <summary>The first match's host wins; then the guest hosts the second match and wins it.</summary>
     [Fact]
-    public void Two_games_host_and_join_fight_and_one_sees_the_win_the_other_the_loss()
+    public void Two_games_host_and_join_fight_and_one_sees_the_win_the_other_the_loss_then_they_swap()
     {
-        const string menu = "wait 10\npress A\nwait 10\npress X\nwait 40\n";
-        Process anfitrion = Juego(menu + "press A\nwait 40\nclick @Continuar_ES\nwait 5\nclick @Hospedar_ES\nwait 60\n" + Pelear("Boton_X", 90), "host");
+        Process anfitrion = Juego(Menu + Hospedar + Pelear("Boton_X", 90) + OtraVez + Buscar + "240\nclick @BotonConectar_ES\nwait 60\n" + Pelear(null, 90), "host");
         var salidaAnfitrion = new System.Collections.Generic.List<string>();
         string linea;
         while ((linea = anfitrion.StandardOutput.ReadLine()) != null && !linea.StartsWith("Server initialized")) salidaAnfitrion.Add(linea);
         Task<string> resto = anfitrion.StandardOutput.ReadToEndAsync();
-        Process invitado = Juego(menu + "axis Horizontal 1\nwait 3\naxis Horizontal 0\nwait 3\npress A\nwait 40\nclick @Continuar_ES\nwait 5\nclick @Buscar_ES\nwait 5\n"
-            + "click @BotonConectar_ES\nwait 60\n" + Pelear(null, 90), "guest");
+        Process invitado = Juego(Menu + Buscar + "30\nclick @BotonConectar_ES\nwait 60\n" + Pelear(null, 90) + OtraVez + Hospedar + Pelear("Boton_X", 90), "guest");
         string salidaInvitado = invitado.StandardOutput.ReadToEnd();
-        Assert.True(invitado.WaitForExit(180000) && anfitrion.WaitForExit(60000));
+        Assert.True(invitado.WaitForExit(240000) && anfitrion.WaitForExit(60000));
         string todoAnfitrion = string.Join("\n", salidaAnfitrion) + "\n" + resto.Result;
         Assert.Contains("Conectado Cliente 1", salidaInvitado);
         foreach (string salida in new[] { todoAnfitrion, salidaInvitado })
         {
             var estados = Partida.Estados(salida.Split('\n').Select(l => l.Trim()));
             string resumen = string.Join("\n", salida.Split('\n').Where(l => l.StartsWith("[ MainApp") || l.Contains("Wins") || l.StartsWith("(")));
-            Assert.True(estados.SkipWhile(e => e != "19").Take(6).SequenceEqual(new[] { "19", "10", "14", "16", "20", "05" }), resumen);
-            Assert.Equal(2, salida.Split('\n').Count(l => l.Trim() == "Player 1 Wins!"));
+            var partido = new[] { "19", "10", "14", "16", "20", "05" };
+            Assert.True(estados.SkipWhile(e => e != "19").Take(6).SequenceEqual(partido), resumen);
+            Assert.True(estados.SkipWhile(e => e != "19").Skip(6).SkipWhile(e => e != "19").Take(6).SequenceEqual(partido), resumen);
+            Assert.Equal(4, salida.Split('\n').Count(l => l.Trim() == "Player 1 Wins!"));
         }
-        Assert.Contains("\nVictoria\n", todoAnfitrion);
-        Assert.Contains("\nDerrota\n", salidaInvitado);
+        Assert.Contains("\nVictoria\n", todoAnfitrion.Substring(0, todoAnfitrion.IndexOf("Conectado Cliente")));
+        Assert.Contains("\nDerrota\n", todoAnfitrion.Substring(todoAnfitrion.IndexOf("Conectado Cliente")));
+        Assert.Contains("\nDerrota\n", salidaInvitado.Substring(0, salidaInvitado.IndexOf("Server initialized")));
+        Assert.Contains("\nVictoria\n", salidaInvitado.Substring(salidaInvitado.IndexOf("Server initialized")));
+    }
+
+    [Fact]
+    public void Choosing_to_join_before_any_game_is_hosted_keeps_the_game_running()
+    {
+        Guion g = Partida.Empezar(Menu + Buscar + "30\n");
+        var partida = Task.Run(() => Arranque.Correr(g));
+        Assert.True(partida.Wait(TimeSpan.FromSeconds(30)));
+        Assert.Equal(MainApp.EstadosPosibles._19_conexion, Partida.App.estadoActual);
+        Escena.Nueva();
     }
 }
