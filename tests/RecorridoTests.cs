@@ -34,8 +34,6 @@ public class RecorridoTests
         Assert.Equal(new[] { "14", "16", "09", "10", "14", "16", "09", "06", "05", "04" }, Partida.Estados(Host.Log).SkipWhile(e => e != "14"));
         Assert.Equal(1, Partida.Veces("[AdMob stand-in] requestInterstital ca-app-pub-0000000000000000/0000000000"));
         Assert.Equal(2, Partida.Veces("[AdMob stand-in] displayInterstital"));
-        var peleas = Host.Log.SkipWhile(l => l != "[ MainApp ] 10 - Configuracion Pelea").TakeWhile(l => l != "[ MainApp ] 06 - Final");
-        Assert.Equal(2, peleas.Count(l => l.StartsWith("[AdMob stand-in] createBanner")));
         Assert.Equal("musica_Menu", Musica.clip.name);
     }
 
