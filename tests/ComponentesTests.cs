@@ -179,8 +179,9 @@ public class ComponentesTests
     public void The_touch_stick_under_a_moved_parent_reads_zero_at_rest()
     {
         Nueva();
-        Objeto("App").tag = "AppController";
-        GameObject.FindGameObjectWithTag("AppController").AddComponent<MainApp>().enabled = false;
+        GameObject app = Objeto("App");
+        app.tag = "AppController";
+        app.AddComponent<MainApp>().enabled = false;
         Camara(true).tag = "GUICamera";
         var combo = Objeto("Controles").AddComponent<ComboSystem>();
         combo.recibeInputsHumanos = true;

@@ -67,13 +67,13 @@ public class MenuTests
     [Fact]
     public void Escape_leaves_the_credits_before_they_end()
     {
-        var log = Partida.Jugar(HastaCreditos + "\nkey escape\nwait 5");
-        Assert.Equal(new[] { "01", "02", "04", "03", "04", "05", "04" }, Partida.Estados(log));
-        Assert.False(Host.QuitRequested);
-        Assert.Empty(GameObject.FindGameObjectsWithTag("Creditos"));
-        log = Partida.Jugar(ACreditos + "\nwait 2\nkey escape\nwait 5\nkey escape\nwait 5");
-        Assert.Equal(new[] { "01", "02", "04", "03", "04", "05", "04" }, Partida.Estados(log));
-        Assert.False(Host.QuitRequested);
-        Assert.Empty(GameObject.FindGameObjectsWithTag("Creditos"));
+        // The second script presses Escape while the credits are still loading, then again.
+        foreach (string guion in new[] { HastaCreditos + "\nkey escape\nwait 5", ACreditos + "\nwait 2\nkey escape\nwait 5\nkey escape\nwait 5" })
+        {
+            var log = Partida.Jugar(guion);
+            Assert.Equal(new[] { "01", "02", "04", "03", "04", "05", "04" }, Partida.Estados(log));
+            Assert.False(Host.QuitRequested);
+            Assert.Empty(GameObject.FindGameObjectsWithTag("Creditos"));
+        }
     }
 }
