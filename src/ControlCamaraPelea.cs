@@ -205,8 +205,7 @@ public class ControlCamaraPelea : MonoBehaviour
                 break;
         }
 
-        Vector3 newPosition = objetoDestino.position;
-		orbitPivote.transform.position = newPosition;
+		orbitPivote.transform.position = objetoDestino.position;
 		orbitPivote.transform.rotation = objetoDestino.rotation;
 
         // Parenting the pivot makes the orbit move with the target as it moves.

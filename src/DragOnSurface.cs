@@ -16,10 +16,8 @@ public class DragOnSurface : MonoBehaviour {
 		Debug.DrawRay(camRay.origin, camRay.direction * 30,Color.yellow);
 		RaycastHit hit;
 		RaycastHit SurfHit;
-		LayerMask Draggeables = new LayerMask();
-		Draggeables = 1 << LayerMask.NameToLayer ("SurfaceDraggable");
-		LayerMask NotDraggeables = new LayerMask();
-		NotDraggeables = 1 << LayerMask.NameToLayer ("SurfaceNotDraggable");
+		LayerMask Draggeables = 1 << LayerMask.NameToLayer ("SurfaceDraggable");
+		LayerMask NotDraggeables = 1 << LayerMask.NameToLayer ("SurfaceNotDraggable");
 		if (Physics.Raycast (normRay, out SurfHit)) {
 			Debug.DrawLine(normRay.origin, SurfHit.point , Color.red);
 			// The shadow sits 0.1 above the surface under the object to avoid z-fighting, and

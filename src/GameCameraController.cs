@@ -1,6 +1,4 @@
 using UnityEngine;
-using System;
-using Random = UnityEngine.Random;
 
 public class GameCameraController : MonoBehaviour {
 		public GameObject mainCamera;

@@ -87,7 +87,7 @@ public class JuegoPrincipalController : MonoBehaviour {
 		referiController.networkView.viewID = networkViewID;
 
 		// Checa si el modo de juego es contra la computadora para asignarle su IA
-		vs_IA = (mainAppController.GetComponent<MainApp>().GetModoJuego() == 1 || mainAppController.GetComponent<MainApp>().GetModoJuego() == 2)? true: false; 
+		vs_IA = mainAppController.GetComponent<MainApp>().GetModoJuego() == 1 || mainAppController.GetComponent<MainApp>().GetModoJuego() == 2; 
 		
 		// Obtiene las caidas de la anterior round
 		victorias_P2 = mainAppController.GetComponent<MainApp>().GetCaidas(victorias_P2);
@@ -180,12 +180,12 @@ public class JuegoPrincipalController : MonoBehaviour {
 					
 					//La intencion de este if es detener a los jugadores en la transicion de camara
 					if (Time.time < tiempoAcercamiento){
-					((ComboSystem)jugador1.GetComponent<Control_Player>().comboControl).GetComponent<Control_Player_IA>().Avanzar();
-					((ComboSystem)jugador2.GetComponent<Control_Player>().comboControl).GetComponent<Control_Player_IA>().Avanzar();
+					jugador1.GetComponent<Control_Player>().comboControl.GetComponent<Control_Player_IA>().Avanzar();
+					jugador2.GetComponent<Control_Player>().comboControl.GetComponent<Control_Player_IA>().Avanzar();
 					}
 					else{
-					((ComboSystem)jugador1.GetComponent<Control_Player>().comboControl).GetComponent<Control_Player_IA>().Quieto();
-					((ComboSystem)jugador2.GetComponent<Control_Player>().comboControl).GetComponent<Control_Player_IA>().Quieto();
+					jugador1.GetComponent<Control_Player>().comboControl.GetComponent<Control_Player_IA>().Quieto();
+					jugador2.GetComponent<Control_Player>().comboControl.GetComponent<Control_Player_IA>().Quieto();
 					}
 					
 					if (Time.time > tiempoComentario){
@@ -267,7 +267,7 @@ public class JuegoPrincipalController : MonoBehaviour {
 						if (vs_IA == true)
 						{
 							jugador2.GetComponent<Control_Player>().comboControl.recibeInputsIA = true;
-							(jugador2.GetComponent<Control_Player>().comboControl).gameObject.GetComponent<Player_IA>().activo = true;
+							jugador2.GetComponent<Control_Player>().comboControl.gameObject.GetComponent<Player_IA>().activo = true;
 						}
 					}
 						
@@ -294,7 +294,7 @@ public class JuegoPrincipalController : MonoBehaviour {
 						round = 0;
 						if (vs_IA == true){
 							jugador2.GetComponent<Control_Player>().comboControl.recibeInputsIA = false;
-							(jugador2.GetComponent<Control_Player>().comboControl).gameObject.GetComponent<Player_IA>().activo = false;
+							jugador2.GetComponent<Control_Player>().comboControl.gameObject.GetComponent<Player_IA>().activo = false;
 						}
 					}
 				break;
