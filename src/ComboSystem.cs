@@ -87,7 +87,7 @@ public class ComboSystem : MonoBehaviour {
 	{
 		for(int i=0; i<botonEstado.Length; i++)
 		{
-			botonEstado[i] = ComboSystem.ButtonState.Off;
+			botonEstado[i] = ButtonState.Off;
 		}
 	}
 	
@@ -138,7 +138,7 @@ public class ComboSystem : MonoBehaviour {
 		BroadcastMessage("pedirInputs", SendMessageOptions.DontRequireReceiver);
 		
 		boton = new bool[botonesArr.Length];
-		botonEstado = new ComboSystem.ButtonState[botonesArr.Length];
+		botonEstado = new ButtonState[botonesArr.Length];
 		
 		ResetBotonEstado();
 	}
@@ -154,9 +154,9 @@ public class ComboSystem : MonoBehaviour {
 			{
 				for(int i=0; i<botonEstado.Length; i++)
 				{
-					if(botonEstado[i] == ComboSystem.ButtonState.Up && !boton[i])
+					if(botonEstado[i] == ButtonState.Up && !boton[i])
 					{
-						botonEstado[i] = ComboSystem.ButtonState.Off;
+						botonEstado[i] = ButtonState.Off;
 					}
 				}
 			}
@@ -193,9 +193,9 @@ public class ComboSystem : MonoBehaviour {
 			{
 				for(int i=0; i<botonEstado.Length; i++)
 				{
-					if(botonEstado[i] == ComboSystem.ButtonState.Down && boton[i])
+					if(botonEstado[i] == ButtonState.Down && boton[i])
 					{
-						botonEstado[i] = ComboSystem.ButtonState.Hold;	
+						botonEstado[i] = ButtonState.Hold;	
 					}
 				}
 			}
@@ -220,7 +220,7 @@ public class ComboSystem : MonoBehaviour {
 				
 				for(int i=0; i<boton.Length; i++)
 				{
-					if (boton[i] && botonEstado[i] == ComboSystem.ButtonState.Down)
+					if (boton[i] && botonEstado[i] == ButtonState.Down)
 					{
 						combinedButtons += botonesArr[i];
 						combinedButtonsCount++;
@@ -354,7 +354,7 @@ public class ComboSystem : MonoBehaviour {
 			int offset = obtenOffset(Button);			
 			lastButton = Button;
 			boton[offset] = true;
-			botonEstado[offset] = ComboSystem.ButtonState.Down;
+			botonEstado[offset] = ButtonState.Down;
 			buttonDownEvent = true;
 		}
 	}
@@ -390,7 +390,7 @@ public class ComboSystem : MonoBehaviour {
 		int offset = obtenOffset(Button);		
 		if (!buttonDownEvent && !buttonUpEvent)
 		{
-			botonEstado[(offset)] = ComboSystem.ButtonState.Hold;
+			botonEstado[offset] = ButtonState.Hold;
 			BroadcastMessage("OnButton", Button, SendMessageOptions.DontRequireReceiver);
 			buttonEvent = true;
 		}
@@ -432,43 +432,38 @@ public class ComboSystem : MonoBehaviour {
 		int offset = obtenOffset(Button);
 		BroadcastMessage("OnButtonUp", Button, SendMessageOptions.DontRequireReceiver);
 		boton[offset] = false;
-		botonEstado[offset] = ComboSystem.ButtonState.Up;
+		botonEstado[offset] = ButtonState.Up;
 		buttonUpEvent = true;
 		}
 	}
 	
 	public float GetAxisVertical()
 	{
-		float Humano = 0;
-		float IA = 0;
 		float Result = 0;
+		float OtherAxisResult = 0;
 		
-		Humano = GetAxisNotNormalized(axisVertical);
-		IA = GetAxisNotNormalized(axisHorizontal);
+		Result = GetAxisNotNormalized(axisVertical);
+		OtherAxisResult = GetAxisNotNormalized(axisHorizontal);
 		
-		Result = Humano;
 		return Result;
 	}
 	
 	public float GetAxisHorizontal()
 	{
-		float Humano = 0;
-		float IA = 0;
 		float Result = 0;
+		float OtherAxisResult = 0;
 		
-		Humano = GetAxisNotNormalized(axisHorizontal);
-		IA = GetAxisNotNormalized(axisVertical);
+		Result = GetAxisNotNormalized(axisHorizontal);
+		OtherAxisResult = GetAxisNotNormalized(axisVertical);
 		
-		Result = Humano;
 		return Result;
 	}
 	
 	public float GetAxis(string axisName)
 	{
 		string tmpOtherAxis = string.Empty;
-		float Humano = 0;
-		float IA = 0;
 		float Result = 0;
+		float OtherAxisResult = 0;
 		if (axisName == axisHorizontal)
 		{
 			tmpOtherAxis = axisVertical;
@@ -478,10 +473,9 @@ public class ComboSystem : MonoBehaviour {
 			tmpOtherAxis = axisHorizontal;
 		}
 		
-		Humano = GetAxisNotNormalized(axisName);
-			IA = GetAxisNotNormalized(tmpOtherAxis);
+		Result = GetAxisNotNormalized(axisName);
+		OtherAxisResult = GetAxisNotNormalized(tmpOtherAxis);
 		
-		Result = Humano;
 		return Result;
 	}
 	
@@ -533,7 +527,6 @@ public class ComboSystem : MonoBehaviour {
 		float Result = 0;
 		string tmpOtherAxis = string.Empty;
 		float OtherAxisResult;
-		float ResultMax = 1;
 		if (axisName == axisHorizontal)
 		{
 			tmpOtherAxis = axisVertical;
@@ -543,10 +536,9 @@ public class ComboSystem : MonoBehaviour {
 			tmpOtherAxis = axisHorizontal;
 		}
 		
-		float Touch = GetAxisRawNotNormalized(axisName);
+		Result = GetAxisRawNotNormalized(axisName);
 		OtherAxisResult = GetAxisRawNotNormalized(tmpOtherAxis);
 		
-		Result = Touch;
 		return Result;
 	}
 	
@@ -772,7 +764,7 @@ public class ComboSystem : MonoBehaviour {
 		JoystickDirection[] direcciones = new JoystickDirection[]{JoystickDirection.Idle, JoystickDirection.Up, JoystickDirection.UpRight, JoystickDirection.Right, JoystickDirection.DownRight, JoystickDirection.Down, JoystickDirection.DownLeft, JoystickDirection.Left, JoystickDirection.UpLeft};
 		
 		joystickDirectionIntensity = 0;	    
-	    for(int i = 0; i < 9; i++)
+	    for(int i = 0; i < resultados.Length; i++)
 	    {
 			if (resultados[i] > joystickDirectionIntensity)
 			{
