@@ -560,7 +560,7 @@ public class Control_Player : MonoBehaviour {
 			if (!defensa) {
 				// Even chance to play a reaction animation; the stagger and damage apply either
 				// way.
-				float pif = Random.Range(0,100);
+				float azar = Random.Range(0,100);
 				// Remembered for SetDerrota, which picks the defeat animation by the last body
 				// part hit.
 				lastHitBodyPart = parteCuerpo;
@@ -570,7 +570,7 @@ public class Control_Player : MonoBehaviour {
 						puedePegar		= false; // ---------- IMPACTO RECIBIDO POR CONTRINCANTE REALIZA SU ACCION
 						impacto 		= true;	 // ---------- IMPACTO RECIBIDO POR CONTRINCANTE REALIZA SU ACCION
 						impactoDelay 	= Time.time + impactoTiempo; // ---------- IMPACTO RECIBIDO POR CONTRINCANTE REALIZA SU ACCION
-						if (pif < 50f) {
+						if (azar < 50f) {
 							controlAnimator.SetInteger("impacto", 2); // ---------- IMPACTO RECIBIDO POR CONTRINCANTE REALIZA SU ACCION
 						}
 					}
@@ -579,7 +579,7 @@ public class Control_Player : MonoBehaviour {
 						puedePegar		= false; // ---------- IMPACTO RECIBIDO POR CONTRINCANTE REALIZA SU ACCION
 						impacto 		= true;	 // ---------- IMPACTO RECIBIDO POR CONTRINCANTE REALIZA SU ACCION
 						impactoDelay 	= Time.time + impactoTiempo; // ---------- IMPACTO RECIBIDO POR CONTRINCANTE REALIZA SU ACCION
-						if (pif < 50f) {
+						if (azar < 50f) {
 							controlAnimator.SetInteger("impacto", 1); // ---------- IMPACTO RECIBIDO POR CONTRINCANTE REALIZA SU ACCION
 						}
 					}
@@ -591,7 +591,7 @@ public class Control_Player : MonoBehaviour {
 						puedePegar		= false; // ---------- IMPACTO RECIBIDO POR CONTRINCANTE REALIZA SU ACCION
 						impacto 		= true;	 // ---------- IMPACTO RECIBIDO POR CONTRINCANTE REALIZA SU ACCION
 						impactoDelay 	= Time.time + impactoTiempo; // ---------- IMPACTO RECIBIDO POR CONTRINCANTE REALIZA SU ACCION
-						if (pif < 50f) {
+						if (azar < 50f) {
 							controlAnimator.SetInteger("impacto", 4); // ---------- IMPACTO RECIBIDO POR CONTRINCANTE REALIZA SU ACCION
 						}
 					}
@@ -600,7 +600,7 @@ public class Control_Player : MonoBehaviour {
 						puedePegar		= false; // ---------- IMPACTO RECIBIDO POR CONTRINCANTE REALIZA SU ACCION
 						impacto 		= true;	 // ---------- IMPACTO RECIBIDO POR CONTRINCANTE REALIZA SU ACCION
 						impactoDelay 	= Time.time + impactoTiempo;
-						if (pif < 50f) {
+						if (azar < 50f) {
 							controlAnimator.SetInteger("impacto", 3); // ---------- IMPACTO RECIBIDO POR CONTRINCANTE REALIZA SU ACCION
 						}
 					}

@@ -23,13 +23,13 @@ public class HitComboDisplay : MonoBehaviour {
 	/// </summary>
 	public void SetNumber (int valor) {
 
-		int valor_1 = Mathf.FloorToInt(valor/10);
-		int valor_2 = valor - (valor_1*10);
+		int decenas = Mathf.FloorToInt(valor/10);
+		int unidades = valor - (decenas*10);
 		
-		if (valor_1 > 0) {
-			num_X0[valor_1].SetActive(true);
+		if (decenas > 0) {
+			num_X0[decenas].SetActive(true);
 		}
-		num_0X[valor_2].SetActive(true);
+		num_0X[unidades].SetActive(true);
 	}
 
 	public void Esconder () {

@@ -16,7 +16,7 @@ public class MenuSeleccionJugador : MonoBehaviour {
 	public GameObject texto_Seleccion_Eng;
 	private GameObject[] roster;
 	private int indice_Seleccionado = 0;
-	private int total_Jugadores;
+	private int indice_Ultimo;
 	private int idiomaSeleccionado;
 	public bool recibeComboSystem = false;
 	
@@ -41,8 +41,7 @@ public class MenuSeleccionJugador : MonoBehaviour {
 			texto_Seleccion_Esp.SetActive(false);
 			texto_Seleccion_Eng.SetActive(true);
 		}
-		// This is the last valid index, not a count: a roster of 5 gives 4.
-		total_Jugadores = roster.Length-1;
+		indice_Ultimo = roster.Length-1;
 		recibeComboSystem = true;
 		MostrarJugador(indice_Seleccionado);
 	}
@@ -55,12 +54,12 @@ public class MenuSeleccionJugador : MonoBehaviour {
 		int indice_Anterior, indice_Sighuiente;
 		
 		if (indice-1 < 0 ){
-			indice_Anterior = total_Jugadores ;
+			indice_Anterior = indice_Ultimo ;
 		}
 		else{
 			indice_Anterior = indice-1;
 		}
-		if (indice+1 > total_Jugadores ){
+		if (indice+1 > indice_Ultimo ){
 			indice_Sighuiente = 0;
 		}
 		else{
@@ -78,13 +77,13 @@ public class MenuSeleccionJugador : MonoBehaviour {
 			indice_Seleccionado -= 1;
 		}
 		else{
-			indice_Seleccionado = total_Jugadores;
+			indice_Seleccionado = indice_Ultimo;
 		}
 		MostrarJugador(indice_Seleccionado);
 	}
 	
 	public void ElegirSiguiente(){
-		if (indice_Seleccionado+1 <= total_Jugadores){
+		if (indice_Seleccionado+1 <= indice_Ultimo){
 			indice_Seleccionado += 1;
 		}
 		else{

@@ -65,9 +65,9 @@ public class Player_IA : MonoBehaviour {
 	private float variacionTiempoEntreAtaque = 0.001f;
 	
 	private float timer = 0;
-	private int indAcc = 8;
+	private int duracionAccion = 8;
 	private int siguienteaccion = 3;
-	private bool flag = false;
+	private bool vieneDeAvanzar = false;
 	
 	// Use this for initialization
 	void Start () {
@@ -89,16 +89,16 @@ public class Player_IA : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// timer counts seconds, and a new action is picked when it reaches indAcc. Until then the
-	/// chosen action's call repeats every frame.
+	/// timer counts seconds, and a new action is picked when it reaches duracionAccion. Until then
+	/// the chosen action's call repeats every frame.
 	/// </summary>
 	private void maquina_movimiento(){
 		timer +=  Time.deltaTime;
 			
-	  	if(timer >= indAcc){
-	    	// After advancing (action 3 sets flag) the next pick is random among 0–3. After any
-	    	// other action the next pick is advancing again.
-	    	if (flag){
+	  	if(timer >= duracionAccion){
+	    	// After advancing (action 3 sets vieneDeAvanzar) the next pick is random among 0–3.
+	    	// After any other action the next pick is advancing again.
+	    	if (vieneDeAvanzar){
 	    		siguienteaccion = Random.Range( 0, 4);
 	    	}
 			else{
@@ -110,20 +110,20 @@ public class Player_IA : MonoBehaviour {
 		switch (siguienteaccion){
 			case 0:
 				ia_controller.Derecha();
-				flag = false;
+				vieneDeAvanzar = false;
 				// Hold times are in seconds: 2 for sidesteps, 3 for retreating and 5 for
 				// advancing.
-				indAcc = 2;
+				duracionAccion = 2;
 				break;
 			case 1:
 				ia_controller.Izquierda();
-				flag = false;
-				indAcc = 2;
+				vieneDeAvanzar = false;
+				duracionAccion = 2;
 				break;
 			case 2:
 				ia_controller.Retroceder();
-				flag = false;
-				indAcc = 3;
+				vieneDeAvanzar = false;
+				duracionAccion = 3;
 				break;
 			case 3:
 				if (distancia != Distancia.muyCerca){
@@ -132,8 +132,8 @@ public class Player_IA : MonoBehaviour {
 				else{
 					ia_controller.Quieto();
 				}
-				flag = true;
-				indAcc = 5;
+				vieneDeAvanzar = true;
+				duracionAccion = 5;
 				break;
 		}
 	}
