@@ -166,7 +166,7 @@ public class MainApp : MonoBehaviour {
 
 	#endregion
 
-	//Variables de ReferÃ­
+	//Variables de Referí
 	public WindowsScript windowsScript;
 
 	#region Variables de Resultado de Pelea
@@ -920,10 +920,9 @@ public class MainApp : MonoBehaviour {
 				if(estadoActual != EstadosPosibles._10_ConfiguracionPelea)
 				{
 					estadoAnterior = EstadosPosibles._10_ConfiguracionPelea;
-					JuegoPrincipalController JuegoPPALContTemp = scene_JuegoPrincipal.GetComponent<JuegoPrincipalController>();
                     // The AI level is handed over before the fight; it starts at 0 in the main
                     // menu and rises by incremento_enemigo after each win.
-                    JuegoPPALContTemp.obtenernivel(nivel_enemigo);
+                    scene_JuegoPrincipal.GetComponent<JuegoPrincipalController>().obtenernivel(nivel_enemigo);
 					
 					//Pasar el sonido del siguiente peleador al script de juego principal
 					scene_JuegoPrincipal.GetComponent<JuegoPrincipalController>().comentarioPresentacion = siguienteAudio;
@@ -1871,7 +1870,7 @@ public class MainApp : MonoBehaviour {
     }
     //Facha para llamar Caidas y vida de singleton
     
-    public int GetCaidas(int unint)
+    public int GetCaidas(int caidasPorDefecto)
     {
         
         if (modoJuego == 2)
@@ -1880,17 +1879,17 @@ public class MainApp : MonoBehaviour {
         }
        
 
-        return unint;
+        return caidasPorDefecto;
     }
     
-    public float GetVida(float unfloat)
+    public float GetVida(float vidaPorDefecto)
     {
         if (modoJuego == 2)
         {
             return vidaP1Survival;
         }
         
-        return unfloat;
+        return vidaPorDefecto;
     }
 
     
@@ -1960,8 +1959,8 @@ public class MainApp : MonoBehaviour {
 		Historia_PersonajeSeleccionado2 = rosterCompleto[Jugador];
 	}
 
-	public void SetIndiceEscenario(int num)
+	public void SetIndiceEscenario(int indice)
 	{
-		indiceEscenario = num;
+		indiceEscenario = indice;
 	}
 }
