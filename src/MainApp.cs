@@ -741,12 +741,9 @@ public class MainApp : MonoBehaviour {
 						scene_Banner_Pelea = null;
 					}
 					
-					if(scene_Banner_Pelea == null)
-					{
-						//Avisar que inicie la carga
-						loaderControl[0].BroadcastMessage("StartLoading", SendMessageOptions.DontRequireReceiver);
-						loadersStatus[0]  = 1;
-					}
+					//Avisar que inicie la carga
+					loaderControl[0].BroadcastMessage("StartLoading", SendMessageOptions.DontRequireReceiver);
+					loadersStatus[0]  = 1;
 							
 					if(modoJuego == 1)
 					{
@@ -1300,14 +1297,7 @@ public class MainApp : MonoBehaviour {
 					{
                         // The role is recorded when the fight starts because _20_desconexion reads
                         // it later to decide who won.
-                        if (Network.isClient)
-                        {
-                            cliente = true;
-                        }
-                        else
-                        {
-                            cliente = false;
-                        }
+                        cliente = Network.isClient;
 					Debug.Log ("<color=\"#006666\"> [ MainApp ] 14 - Pelea </color> \n");
 
 					scene_JuegoPrincipal.GetComponent<JuegoPrincipalController>().IniciaJuego();
