@@ -31,8 +31,8 @@ public class iTween : MonoBehaviour
     }
 
     public static void MoveTo(GameObject target, Hashtable args) { Launch(target, args).SetPath(); }
-    public static void MoveBy(GameObject target, Hashtable args) { Launch(target, args).moveBy = Amount(args); }
-    public static void RotateBy(GameObject target, Hashtable args) { Launch(target, args).rotateBy = Amount(args) * 360f; }
+    public static void MoveBy(GameObject target, Hashtable args) { var t = Launch(target, args); t.moveBy = t.Amount(); }
+    public static void RotateBy(GameObject target, Hashtable args) { var t = Launch(target, args); t.rotateBy = t.Amount() * 360f; }
 
     public static void Stop(GameObject target)
     {
@@ -51,12 +51,7 @@ public class iTween : MonoBehaviour
         return t;
     }
 
-    static Vector3 Amount(Hashtable args)
-    {
-        var h = new Hashtable(args, StringComparer.OrdinalIgnoreCase);
-        float Get(string k) { return h.ContainsKey(k) ? Convert.ToSingle(h[k]) : 0f; }
-        return new Vector3(Get("x"), Get("y"), Get("z"));
-    }
+    Vector3 Amount() { return new Vector3(Number("x", 0f), Number("y", 0f), Number("z", 0f)); }
 
     float Number(string key, float fallback) { return args.ContainsKey(key) ? Convert.ToSingle(args[key]) : fallback; }
 
